@@ -301,7 +301,7 @@ public class CarSelect : MonoBehaviour {
 		{
 			gamemanagerObj.HomeMode = MainMenu.MenuMode.FreeMode;
 			PlayerPrefs.SetInt ("Mode", 4);
-			gamemanagerObj.ModetoLevelMenu ();
+			gamemanagerObj.ModetoFreeModeMenu ();
 		}
 
 

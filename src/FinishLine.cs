@@ -244,7 +244,17 @@ public class FinishLine : MonoBehaviour
 			// This check runs before the menu is activated, so LevelCompleteMenu runs only on the
 			// first trigger.
 			if (!LevelManager.StaticInstance.LevComptMenu.activeSelf)
+			{
 				LevelManager.StaticInstance.LevelCompleteMenu();
+
+				// An Arrival level keeps its shortest race time for the level page.
+				var id = PlayerPrefs.GetInt("LevelID");
+				if (PlayerPrefs.GetInt("Mode") == 1 && (!PlayerPrefs.HasKey("ArrivalMinutes" + id) || minutesVal * 60 + secondsVal < PlayerPrefs.GetFloat("ArrivalMinutes" + id) * 60 + PlayerPrefs.GetFloat("ArrivalSeconds" + id)))
+				{
+					PlayerPrefs.SetFloat("ArrivalMinutes" + id, minutesVal);
+					PlayerPrefs.SetFloat("ArrivalSeconds" + id, secondsVal);
+				}
+			}
 
 			LevelManager.StaticInstance.LevComptMenu.SetActive(true);
 			Time.timeScale = 0;

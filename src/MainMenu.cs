@@ -313,10 +313,12 @@ public class MainMenu : MonoBehaviour
 
 	public void CashStoreShow ()
 	{
+		coinbuyprompt.SetActive (true);
 	}
 
 	public void CashStoreHide ()
 	{
+		coinbuyprompt.SetActive (false);
 	}
 
 	public void BuypromtShow ()

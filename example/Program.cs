@@ -1,0 +1,112 @@
+// The start: plays the engine's part. It loads the Home scene, runs the frames and takes the player's
+// input as typed commands, one a line (README lists them).
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program
+{
+	public static void Main ()
+	{
+		Start ();
+		string line;
+		while ((line = Console.ReadLine ()) != null && Run (line))
+			;
+	}
+
+	/// <summary>The game starts at Home (build index 0) and runs its first frame.</summary>
+	public static void Start ()
+	{
+		Scenes.Install ();
+		EngineHost.Load (0);
+		EngineHost.Frame ();
+	}
+
+	/// <summary>Runs one command and at least one frame after it; false once the game is to end.</summary>
+	public static bool Run (string line)
+	{
+		var words = line.Trim ().Split (' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+			return true;
+		try {
+			switch (words [0]) {
+			case "quit":
+				return false;
+			case "wait":
+				EngineHost.Run (float.Parse (words [1], CultureInfo.InvariantCulture));
+				return !EngineHost.quit;
+			case "key":
+				EngineHost.ReleaseKey (Enum.Parse<KeyCode> (words [1]));
+				break;
+			case "set":
+				var slider = (Slider)Member (words [1], out var target).GetValue (target);
+				slider.value = float.Parse (words [2], CultureInfo.InvariantCulture);
+				Scenes.onValueChanged [slider] ();
+				break;
+			case "finish":
+				var car = LevelManager.StaticInstance.playerCar.GetComponent<Collider> ();
+				EngineHost.Send (new [] { Find<FinishLine> ().gameObject }, "OnTriggerEnter", car);
+				break;
+			case "gizmos":
+				EngineHost.Send (EngineHost.Objects.ToList (), "OnDrawGizmos");
+				break;
+			case "show":
+				Show ();
+				break;
+			default:
+				Press (words [0], words.Skip (1).FirstOrDefault ());
+				break;
+			}
+		} catch (Exception e) {
+			Console.Error.WriteLine ((e as System.Reflection.TargetInvocationException)?.InnerException ?? e);
+		}
+		// A loaded scene runs its first frame too, as the engine does before it draws the scene.
+		while (EngineHost.Frame ())
+			;
+		return !EngineHost.quit;
+	}
+
+	/// <summary>The scene's component of type T, on an inactive object too.</summary>
+	public static T Find<T> () where T : Component => (T)Find (typeof (T));
+
+	static Component Find (Type type) =>
+		EngineHost.Objects.SelectMany (o => o.GetComponents<Component> ()).FirstOrDefault (type.IsInstanceOfType)
+		?? throw new ArgumentException ("No " + type.Name + " in scene " + SceneManager.GetActiveScene ().name);
+
+	// "Type.member": the member of the scene's component of that type.
+	static System.Reflection.FieldInfo Member (string name, out Component target)
+	{
+		var part = name.Split ('.');
+		target = Find (typeof (MainMenu).Assembly.GetType (part [0]) ?? throw new ArgumentException ("No type " + part [0]));
+		return target.GetType ().GetField (part [1]) ?? throw new ArgumentException ("No field " + name);
+	}
+
+	/// <summary>A button: calls the public method on the scene's component, with its one argument if it takes one.</summary>
+	static void Press (string name, string argument)
+	{
+		var part = name.Split ('.');
+		var type = typeof (MainMenu).Assembly.GetType (part [0]) ?? throw new ArgumentException ("No type " + part [0]);
+		var method = type.GetMethod (part [1]) ?? throw new ArgumentException ("No method " + name);
+		var args = method.GetParameters ().Select (p => Convert.ChangeType (argument, p.ParameterType, CultureInfo.InvariantCulture)).ToArray ();
+		method.Invoke (Find (type), args);
+	}
+
+	static void Show ()
+	{
+		Console.WriteLine ("scene " + SceneManager.GetActiveScene ().name);
+		foreach (var o in EngineHost.Objects.Where (o => o.activeInHierarchy)) {
+			var path = o.name;
+			for (var p = o.transform.parent; p != null; p = p.parent)
+				path = p.gameObject.name + "/" + path;
+			Console.WriteLine (path + string.Concat (o.GetComponents<Component> ().Select (c =>
+				c is Text t ? " text \"" + t.text + "\"" : c is Image i ? " fill " + i.fillAmount : c is Slider s ? " value " + s.value : "")));
+		}
+		Console.WriteLine ("timeScale " + Time.timeScale + ", AudioListener volume " + AudioListener.volume + " pause " + AudioListener.pause);
+		foreach (var line in File.Exists ("PlayerPrefs.txt") ? File.ReadAllLines ("PlayerPrefs.txt") : new string [0])
+			Console.WriteLine ("PlayerPrefs " + line);
+	}
+}
