@@ -82,15 +82,12 @@ namespace UnityEngine
 		{
 			frame++;
 			(keysUp, released) = (released, keysUp);
-			foreach (var b in Behaviours ().Where (b => b.awoken && !b.started)) {
-				if (b.gameObject.activeInHierarchy) {
-					b.started = true;
-					Call (b, "Start");
-				}
+			foreach (var b in Behaviours ().Where (b => b.awoken && !b.started && b.gameObject.activeInHierarchy)) {
+				b.started = true;
+				Call (b, "Start");
 			}
-			foreach (var b in Behaviours ().Where (b => b.started))
-				if (!b.destroyed && b.gameObject.activeInHierarchy)
-					Call (b, "Update");
+			foreach (var b in Behaviours ().Where (b => b.started && b.gameObject.activeInHierarchy))
+				Call (b, "Update");
 			foreach (var r in routines.ToList ()) {
 				if (r.owner == null || !r.owner.gameObject.activeInHierarchy)
 					routines.Remove (r);
