@@ -77,22 +77,27 @@ public static class Program
 		EngineHost.Objects.SelectMany (o => o.GetComponents<Component> ()).FirstOrDefault (type.IsInstanceOfType)
 		?? throw new ArgumentException ("No " + type.Name + " in scene " + SceneManager.GetActiveScene ().name);
 
-	// "Type.member": the member of the scene's component of that type.
-	static System.Reflection.FieldInfo Member (string name, out Component target)
+	// "Type.member": the scene's component of that type, and the member's name.
+	static Component Target (string name, out string member)
 	{
 		var part = name.Split ('.');
-		target = Find (typeof (MainMenu).Assembly.GetType (part [0]) ?? throw new ArgumentException ("No type " + part [0]));
-		return target.GetType ().GetField (part [1]) ?? throw new ArgumentException ("No field " + name);
+		member = part [1];
+		return Find (typeof (MainMenu).Assembly.GetType (part [0]) ?? throw new ArgumentException ("No type " + part [0]));
+	}
+
+	static System.Reflection.FieldInfo Member (string name, out Component target)
+	{
+		target = Target (name, out var field);
+		return target.GetType ().GetField (field) ?? throw new ArgumentException ("No field " + name);
 	}
 
 	/// <summary>A button: calls the public method on the scene's component, with its one argument if it takes one.</summary>
 	static void Press (string name, string argument)
 	{
-		var part = name.Split ('.');
-		var type = typeof (MainMenu).Assembly.GetType (part [0]) ?? throw new ArgumentException ("No type " + part [0]);
-		var method = type.GetMethod (part [1]) ?? throw new ArgumentException ("No method " + name);
+		var target = Target (name, out var member);
+		var method = target.GetType ().GetMethod (member) ?? throw new ArgumentException ("No method " + name);
 		var args = method.GetParameters ().Select (p => Convert.ChangeType (argument, p.ParameterType, CultureInfo.InvariantCulture)).ToArray ();
-		method.Invoke (Find (type), args);
+		method.Invoke (target, args);
 	}
 
 	static void Show ()
