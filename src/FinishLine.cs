@@ -234,9 +234,9 @@ public class FinishLine : MonoBehaviour
 		if (!LevelManager.StaticInstance.levFailedObj.activeSelf)
 		{
 			// The next level unlocks only when this is the highest unlocked one. For example,
-			// LevelID 2 with ArrivalLevelNum 3 becomes 4. Replaying an earlier level changes
-			// nothing.
-			if (!LevelManager.StaticInstance.LevComptMenu.activeSelf && PlayerPrefs.GetInt("LevelID") + 1 == PlayerPrefs.GetInt("ArrivalLevelNum"))
+			// LevelID 2 with ArrivalLevelNum 3 becomes 4. Replaying an earlier level, or finishing
+			// the last one (LevelID 19), changes nothing.
+			if (!LevelManager.StaticInstance.LevComptMenu.activeSelf && PlayerPrefs.GetInt("LevelID") + 1 == PlayerPrefs.GetInt("ArrivalLevelNum") && PlayerPrefs.GetInt("LevelID") < 19)
 			{
 				PlayerPrefs.SetInt("ArrivalLevelNum", PlayerPrefs.GetInt("ArrivalLevelNum") + 1);
 			}

@@ -355,7 +355,6 @@ public class LevelManager : MonoBehaviour
 
             AudioListener.volume = 1;
             AudioListener.pause = false;
-            unityAdsObj.ShowDefaultAd();
 
             // Cycles through build indices 1 to 3; for example, build index 3 wraps back to 1.
             if (SceneManager.GetActiveScene().buildIndex + 1 < 4)

@@ -90,11 +90,16 @@ public class LevelManagerTests : GameTest
 	}
 
 	[Fact]
-	public void ReplayingAnEarlierLevelUnlocksNothing ()
+	public void ReplayingAnEarlierLevelOrFinishingTheLastUnlocksNothing ()
 	{
 		PlayerPrefs.SetInt ("ArrivalLevelNum", 5);
 		Run ("MainMenu.ModetoLevelMenu", "LevelSelect.LoadLevel 2", "finish");
 		Assert.Equal (5, Int ("ArrivalLevelNum"));
+		Run ("LevelManager.BacktoHome");
+		Drive (19);
+		Run ("wait 2", "finish", "LevelManager.BacktoHome", "MainMenu.ModetoLevelMenu");
+		Assert.Equal (20, Int ("ArrivalLevelNum"));
+		Assert.Equal ("00:02", Find<LevelSelect> ().ArrivalbestTime [19].text);
 	}
 
 	// The reward is the level's tier plus the tier of the time left on the clock.
@@ -146,7 +151,7 @@ public class LevelManagerTests : GameTest
 		Assert.Contains ("Advertisement.Show", Output ("LevelManager.NextLevel"));
 		Assert.Equal ("Autumn_5_day", Scene);
 		Assert.Equal (3, Int ("LevelID"));
-		Assert.Contains ("Advertisement.Show", Output ("LevelManager.NextFreeMode"));
+		Assert.DoesNotContain ("Advertisement.Show", Output ("LevelManager.NextFreeMode"));
 		Assert.Equal ("Level1", Scene);
 		Run ("LevelManager.NextFreeMode");
 		Assert.Equal ("Summer_4_day", Scene);
