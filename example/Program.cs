@@ -54,6 +54,9 @@ public static class Program
 			case "gizmos":
 				EngineHost.Send (EngineHost.Objects.ToList (), "OnDrawGizmos");
 				break;
+			case "open":
+				EngineHost.Objects.First (o => o.name == words [1]).SetActive (true);
+				break;
 			case "show":
 				Show ();
 				break;
@@ -108,7 +111,11 @@ public static class Program
 			for (var p = o.transform.parent; p != null; p = p.parent)
 				path = p.gameObject.name + "/" + path;
 			Console.WriteLine (path + string.Concat (o.GetComponents<Component> ().Select (c =>
-				c is Text t ? " text \"" + t.text + "\"" : c is Image i ? " fill " + i.fillAmount : c is Slider s ? " value " + s.value : "")));
+				c is Transform at ? (at.position.Equals (Vector3.zero) ? "" : " at " + at.position)
+				: c is Text t ? " text \"" + t.text + "\""
+				: c is Image i ? " fill " + i.fillAmount + (i.sprite != null ? " sprite " + i.sprite.name : "")
+				: c is Slider s ? " value " + s.value
+				: c is AudioSource a ? " volume " + a.volume + (a.mute ? " mute" : "") : "")));
 		}
 		Console.WriteLine ("timeScale " + Time.timeScale + ", AudioListener volume " + AudioListener.volume + " pause " + AudioListener.pause);
 		foreach (var line in File.Exists ("PlayerPrefs.txt") ? File.ReadAllLines ("PlayerPrefs.txt") : new string [0])

@@ -132,8 +132,7 @@ public class LevelManagerTests : GameTest
 		Active (true, Level.pauseMenuObj);
 		Assert.Equal (new [] { 0f, 0f }, new [] { Time.timeScale, AudioListener.volume });
 		Assert.True (AudioListener.pause);
-		Level.settingPromptObj.SetActive (true);
-		Run ("key Escape");
+		Run ("open settingPromptObj", "key Escape");
 		Active (false, Level.settingPromptObj);
 		Active (true, Level.pauseMenuObj);
 		Run ("key Escape");

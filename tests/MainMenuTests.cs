@@ -76,8 +76,7 @@ public class MainMenuTests : GameTest
 	{
 		var m = Menu;
 		Run ("MainMenu.HometoSelMenu", "MainMenu.SettingMenu", "MainMenu.VehicleSel 2");
-		m.privacyprompt.SetActive (true);
-		Run ("key Escape");
+		Run ("open privacyprompt", "key Escape");
 		Active (false, m.privacyprompt);
 		Active (true, m.coinbuyprompt, m.SettingMenuObj);
 		Run ("key Escape");
@@ -104,8 +103,7 @@ public class MainMenuTests : GameTest
 		Run ("MainMenu.SeltoModeMenu", "MainMenu.ModetoFreeModeMenu", "key Escape");
 		Active (true, m.ModeMenuObj);
 		Run ("MainMenu.ModetoLevelMenu");
-		m.gdprprompt.SetActive (true);
-		Run ("key Escape");
+		Run ("open gdprprompt", "key Escape");
 		Active (true, m.gdprprompt, m.LevelPageObj);
 		m.gdprprompt.SetActive (false);
 		Run ("key Escape");
