@@ -102,8 +102,7 @@ public class MainMenuTests : GameTest
 		Active (true, m.SelectionMenuObj);
 		Run ("MainMenu.SeltoModeMenu", "MainMenu.ModetoFreeModeMenu", "key Escape");
 		Active (true, m.ModeMenuObj);
-		Run ("MainMenu.ModetoLevelMenu");
-		Run ("open gdprprompt", "key Escape");
+		Run ("MainMenu.ModetoLevelMenu", "open gdprprompt", "key Escape");
 		Active (true, m.gdprprompt, m.LevelPageObj);
 		m.gdprprompt.SetActive (false);
 		Run ("key Escape");
