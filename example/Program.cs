@@ -26,7 +26,7 @@ public static class Program
 		EngineHost.Frame ();
 	}
 
-	/// <summary>Runs one command and at least one frame after it; false once the game is to end.</summary>
+	/// <summary>Runs one command and at least one frame after it (none after a look); false once the game is to end.</summary>
 	public static bool Run (string line)
 	{
 		var words = line.Trim ().Split (' ', StringSplitOptions.RemoveEmptyEntries);
@@ -59,7 +59,7 @@ public static class Program
 				break;
 			case "show":
 				Show ();
-				break;
+				return true;
 			default:
 				Press (words [0], words.Skip (1).FirstOrDefault ());
 				break;

@@ -65,7 +65,7 @@ public class FinishLine : MonoBehaviour
 					seconds = 0;
 					minutes = 0;
 				}
-			_text.text = minutes.ToString ("f0") + ":0" + seconds.ToString ("f0");
+			_text.text = minutes.ToString ("f0") + ":" + seconds.ToString ("00");
 
 			} else {
 				seconds -= 1 * Time.deltaTime;

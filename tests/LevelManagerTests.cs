@@ -47,6 +47,7 @@ public class LevelManagerTests : GameTest
 	public void CountdownBorrowsAMinuteDrainsFuelAndFailsAtZero ()
 	{
 		Drive (1);
+		Assert.Equal ("0:59", Clock._text.text);
 		Run ("wait 2");
 		Assert.Equal (0, Clock.minutes);
 		Assert.InRange (Clock.seconds, 56.9f, 57.1f);
