@@ -69,6 +69,8 @@ public class FinishLine : MonoBehaviour
 
 			} else {
 				seconds -= 1 * Time.deltaTime;
+				if (seconds < 0)
+					seconds = 0;
 
 				var minuteString = "0";
 				if (minutes < 10) {

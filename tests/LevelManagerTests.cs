@@ -56,6 +56,7 @@ public class LevelManagerTests : GameTest
 		Run ("wait 0.1");
 		Active (true, Level.levFailedObj);
 		Assert.Equal (0, Time.timeScale);
+		Assert.Equal ("00:00", Clock._text.text);
 		Run ("LevelManager.ResumeCrashMenu");
 		Assert.Equal (new [] { 0f, 0f }, new [] { Clock.minutes, Clock.seconds });
 		Assert.Equal ("0:00", Clock._text.text);
