@@ -96,9 +96,9 @@ public class FinishLine : MonoBehaviour
 	{
 		if (LevelManager.StaticInstance.isReadytoGo && LevelManager.StaticInstance.LevComptMenu.activeSelf == false && LevelManager.StaticInstance.levFailedObj.activeSelf == false && LevelManager.StaticInstance.pauseMenuObj.activeSelf == false) {
 
-			// At 59 seconds the count rolls over. For example, 0:59 becomes 1:00.
-			if (seconds >=59f) {
-				seconds = 0;
+			// At 60 seconds the count rolls over. For example, 0:59 becomes 1:00.
+			if (seconds + 1 * Time.deltaTime >= 60f) {
+				seconds += 1 * Time.deltaTime - 60;
 				minutes++;
 			_text.text = minutes.ToString ("f0") + ":0" + seconds.ToString ("f0");
 			} else {
@@ -131,8 +131,8 @@ public class FinishLine : MonoBehaviour
 	{
 		if (LevelManager.StaticInstance.isReadytoGo && LevelManager.StaticInstance.LevComptMenu.activeSelf == false && LevelManager.StaticInstance.levFailedObj.activeSelf == false && LevelManager.StaticInstance.pauseMenuObj.activeSelf == false) {
 
-			if (secondsVal >= 59f) {
-				secondsVal = 0;
+			if (secondsVal + 1 * Time.deltaTime >= 60f) {
+				secondsVal += 1 * Time.deltaTime - 60;
 				minutesVal++;
 			} else {
 				secondsVal += 1 * Time.deltaTime;
@@ -143,8 +143,8 @@ public class FinishLine : MonoBehaviour
 	public void TotalTime()
 	{
 		if (LevelManager.StaticInstance.isReadytoGo) {
-			if (totalSec >= 59f) {
-				totalSec = 0;
+			if (totalSec + 1 * Time.deltaTime >= 60f) {
+				totalSec += 1 * Time.deltaTime - 60;
 				totalMin++;
 			} else {
 				totalSec += 1 * Time.deltaTime;

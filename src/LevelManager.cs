@@ -467,9 +467,9 @@ public class LevelManager : MonoBehaviour
             MusicON.SetActive(false);
             MusicOFF.SetActive(true);
 
-            // Value 1 marks music as off and 0 as on. This uses the GMusic key as an int, while
-            // the slider handlers store GMusic and VSound as floats.
-            PlayerPrefs.SetInt("GMusic", 1);
+            // Value 1 marks music as off and 0 as on. These flags keep keys of their own, so the
+            // volumes that the slider handlers store in GMusic and VSound stay.
+            PlayerPrefs.SetInt("GMusicOFF", 1);
             PlayerSrObj.SoundSettingMenu();
         }
         public void gameSoundToON()
@@ -477,7 +477,7 @@ public class LevelManager : MonoBehaviour
             MusicON.SetActive(true);
             MusicOFF.SetActive(false);
 
-            PlayerPrefs.SetInt("GMusic", 0);
+            PlayerPrefs.SetInt("GMusicOFF", 0);
             PlayerSrObj.SoundSettingMenu();
         }
 
@@ -486,7 +486,7 @@ public class LevelManager : MonoBehaviour
             vehicleON.SetActive(false);
             vehicleOFF.SetActive(true);
 
-            PlayerPrefs.SetInt("VSound", 1);
+            PlayerPrefs.SetInt("VSoundOFF", 1);
             PlayerSrObj.SoundSettingMenu();
 
         }
@@ -495,7 +495,7 @@ public class LevelManager : MonoBehaviour
             vehicleON.SetActive(true);
             vehicleOFF.SetActive(false);
 
-            PlayerPrefs.SetInt("VSound", 0);
+            PlayerPrefs.SetInt("VSoundOFF", 0);
             PlayerSrObj.SoundSettingMenu();
         }
 

@@ -68,10 +68,9 @@ public class LevelManagerTests : GameTest
 	{
 		Run ("MainMenu.LoadLakeMode", "wait 1");
 		Assert.Equal ("00:01", Clock._text.text);
-		Clock.seconds = 58.99f;
-		Run ("wait 0.05");
+		Run ("wait 60.5", "finish");
 		Assert.Equal (1, Clock.minutes);
-		Assert.StartsWith ("01:00", Clock._text.text);
+		Assert.Equal (new [] { "01:01", "01:01" }, new [] { Clock._text.text, Level.finishTXT [0].text });
 		Active (false, Level.levFailedObj);
 	}
 
@@ -129,7 +128,7 @@ public class LevelManagerTests : GameTest
 	public void EscapePausesAndResumesClosingTheSettingsPromptFirst ()
 	{
 		Drive (0);
-		PlayerPrefs.SetInt ("VSound", 1);
+		PlayerPrefs.SetInt ("VSoundOFF", 1);
 		Run ("key Escape");
 		Active (true, Level.pauseMenuObj);
 		Assert.Equal (new [] { 0f, 0f }, new [] { Time.timeScale, AudioListener.volume });
@@ -189,12 +188,15 @@ public class LevelManagerTests : GameTest
 		Run ("LevelManager.gameSoundToOFF", "LevelManager.vehicleSoundToOFF");
 		Active (true, Level.MusicOFF, Level.vehicleOFF);
 		Active (false, Level.MusicON, Level.vehicleON);
-		Assert.Equal (new [] { 1, 1 }, new [] { "GMusic", "VSound" }.Select (Int));
+		Assert.Equal (new [] { 1, 1 }, new [] { "GMusicOFF", "VSoundOFF" }.Select (Int));
 		Assert.True (car.mute);
 		Run ("LevelManager.gameSoundToON", "LevelManager.vehicleSoundToON");
 		Active (true, Level.MusicON, Level.vehicleON);
-		Assert.Equal (new [] { 0, 0 }, new [] { "GMusic", "VSound" }.Select (Int));
+		Assert.Equal (new [] { 0, 0 }, new [] { "GMusicOFF", "VSoundOFF" }.Select (Int));
 		Assert.False (car.mute);
+		// The toggles keep the volumes that the next scene's sliders read.
+		Run ("LevelManager.gameSoundToOFF", "LevelManager.vehicleSoundToOFF", "key R");
+		Assert.Equal (new [] { 0.4f, 0.6f }, new [] { Level.soundsliderObj.value, Level.musicsliderObj.value });
 	}
 
 	[Fact]

@@ -12,9 +12,9 @@ namespace BoneCracker
 
 public class RCC_CarControllerV3 : MonoBehaviour
 {
-	/// <summary>VSound 1 means vehicle sound off.</summary>
+	/// <summary>VSoundOFF 1 means vehicle sound off.</summary>
 	public void SoundSettingMenu ()
 	{
-		GetComponent<AudioSource> ().mute = PlayerPrefs.GetInt ("VSound") == 1;
+		GetComponent<AudioSource> ().mute = PlayerPrefs.GetInt ("VSoundOFF") == 1;
 	}
 }
