@@ -377,9 +377,9 @@ public class LevelManager : MonoBehaviour
                 yield return null;
             }
         }
-        IEnumerator LoadAsynchronouslyFreeMode(int levelName)
+        IEnumerator LoadAsynchronouslyFreeMode(int buildIndex)
         {
-            ao = SceneManager.LoadSceneAsync(levelName);
+            ao = SceneManager.LoadSceneAsync(buildIndex);
             LoadingMenuObj.SetActive(true);
             while (!ao.isDone)
             {
@@ -395,10 +395,10 @@ public class LevelManager : MonoBehaviour
         {
             // Sets the volume of every AudioSource present right now; sources created later do not
             // get this value.
-            AudioSource[] objects = FindObjectsOfType(typeof(AudioSource)) as AudioSource[]; //All objects are in here
-            foreach (AudioSource scripts in objects)
+            AudioSource[] sources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[]; //All objects are in here
+            foreach (AudioSource source in sources)
             {
-                scripts.volume = soundsliderObj.value;
+                source.volume = soundsliderObj.value;
                 Debug.Log("Sound starting...");
             }
             PlayerPrefs.SetFloat("VSound", soundsliderObj.value);

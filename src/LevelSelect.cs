@@ -67,22 +67,22 @@ public class LevelSelect : MonoBehaviour
         ///////////  Arrival Time Text  //////////////
         for (int i = 0; i < ArrivalbestTime.Length; i++)
         {
-            float time = PlayerPrefs.GetFloat("ArrivalMinutes" + i.ToString());
-            float time2 = PlayerPrefs.GetFloat("ArrivalSeconds" + i.ToString());
+            float minutes = PlayerPrefs.GetFloat("ArrivalMinutes" + i.ToString());
+            float seconds = PlayerPrefs.GetFloat("ArrivalSeconds" + i.ToString());
 
-            string c = time.ToString();
-            string d = Mathf.Floor(time2).ToString();
+            string minuteText = minutes.ToString();
+            string secondText = Mathf.Floor(seconds).ToString();
             // Pads to two digits; for example, 3 minutes and 7.8 seconds display as 03:07. Minutes
             // are not floored, so a fractional value prints in full.
-            if (time < 10)
+            if (minutes < 10)
             {
-                c = "0" + time.ToString();
+                minuteText = "0" + minutes.ToString();
             }
-            if (time2 < 10)
+            if (seconds < 10)
             {
-                d = "0" + Mathf.Floor(time2).ToString();
+                secondText = "0" + Mathf.Floor(seconds).ToString();
             }
-            ArrivalbestTime[i].text = (c + ":" + d).ToString();
+            ArrivalbestTime[i].text = (minuteText + ":" + secondText).ToString();
         }
         ///////////  Arrival Time Text Done Here    //////////////
     }
@@ -90,40 +90,40 @@ public class LevelSelect : MonoBehaviour
     {
         StartCoroutine(LoadAsynchronously("Play2"));
     }
-    public void SetLevelImages(int a)
+    public void SetLevelImages(int id)
     {
         // Artwork cycles every four levels in the same id % 4 pattern that picks the scene.
-        if (a == 0 ||
-                    a == 4 ||
-                    a == 8 ||
-                    a == 12 ||
-                    a == 16)
+        if (id == 0 ||
+                    id == 4 ||
+                    id == 8 ||
+                    id == 12 ||
+                    id == 16)
         {
-            ArrivalLevels[a].GetComponent<Image>().sprite = LevelsSP[0];
+            ArrivalLevels[id].GetComponent<Image>().sprite = LevelsSP[0];
         }
-        else if (a == 1 ||
-                    a == 5 ||
-                    a == 9 ||
-                    a == 13 ||
-                    a == 17)
+        else if (id == 1 ||
+                    id == 5 ||
+                    id == 9 ||
+                    id == 13 ||
+                    id == 17)
         {
-            ArrivalLevels[a].GetComponent<Image>().sprite = LevelsSP[1];
+            ArrivalLevels[id].GetComponent<Image>().sprite = LevelsSP[1];
         }
-        else if (a == 2 ||
-                    a == 6 ||
-                    a == 10 ||
-                    a == 14 ||
-                    a == 18)
+        else if (id == 2 ||
+                    id == 6 ||
+                    id == 10 ||
+                    id == 14 ||
+                    id == 18)
         {
-            ArrivalLevels[a].GetComponent<Image>().sprite = LevelsSP[2];
+            ArrivalLevels[id].GetComponent<Image>().sprite = LevelsSP[2];
         }
-        else if (a == 3 ||
-                    a == 7 ||
-                    a == 11 ||
-                    a == 15 ||
-                    a == 19)
+        else if (id == 3 ||
+                    id == 7 ||
+                    id == 11 ||
+                    id == 15 ||
+                    id == 19)
         {
-            ArrivalLevels[a].GetComponent<Image>().sprite = LevelsSP[3];
+            ArrivalLevels[id].GetComponent<Image>().sprite = LevelsSP[3];
         }
     }
     public void LoadLevel(int id)

@@ -18,8 +18,8 @@ public class RCC_AIBrakeZonesContainer : MonoBehaviour {
             Gizmos.matrix = brakeZones [i].transform.localToWorldMatrix;
             // Low alpha keeps the track visible through the cube.
             Gizmos.color = new Color(1f, 0, 0, 0.25f);
-            Vector3 m_size = brakeZones [i].GetComponent<BoxCollider>().size;
-            Gizmos.DrawCube(Vector3.zero, m_size );
+            Vector3 size = brakeZones [i].GetComponent<BoxCollider>().size;
+            Gizmos.DrawCube(Vector3.zero, size);
             
         }
 
