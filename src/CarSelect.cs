@@ -53,8 +53,6 @@ public class CarSelect : MonoBehaviour {
 
 	private float carheight;
 
-	private GameObject tempG;
-
 	public GameObject[] respawns;
 
 	/// <summary>

@@ -227,7 +227,7 @@ public class FinishLine : MonoBehaviour
 		}
 
 
-		return "" + minuteString + ":" + secondString;
+		return minuteString + ":" + secondString;
 
 	}
 

@@ -410,7 +410,7 @@ public class LevelManager : MonoBehaviour
             AudioListener.volume = 1;
             AudioListener.pause = false;
             unityAdsObj.ShowDefaultAd();
-            StartCoroutine(LoadAsynchronously(SceneManager.GetActiveScene().name.ToString()));            
+            StartCoroutine(LoadAsynchronously(SceneManager.GetActiveScene().name));            
         }
         public void BacktoHome()
         {

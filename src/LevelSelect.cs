@@ -82,7 +82,7 @@ public class LevelSelect : MonoBehaviour
             {
                 secondText = "0" + Mathf.Floor(seconds).ToString();
             }
-            ArrivalbestTime[i].text = (minuteText + ":" + secondText).ToString();
+            ArrivalbestTime[i].text = minuteText + ":" + secondText;
         }
         ///////////  Arrival Time Text Done Here    //////////////
     }

@@ -15,7 +15,7 @@ public class RCC_AIBrakeZonesContainer : MonoBehaviour {
         for (int i = 0; i < brakeZones.Count; i++) {
             
             // Drawing in the zone's local space makes the cube follow its rotation and scale.
-            Gizmos.matrix = brakeZones [i].transform.localToWorldMatrix;
+            Gizmos.matrix = brakeZones [i].localToWorldMatrix;
             // Low alpha keeps the track visible through the cube.
             Gizmos.color = new Color(1f, 0, 0, 0.25f);
             Vector3 size = brakeZones [i].GetComponent<BoxCollider>().size;
