@@ -85,7 +85,7 @@ public class MainMenu : MonoBehaviour
 			PlayerPrefs.SetInt ("controll", 1);
 				PlayerPrefs.SetInt ("pauseback", 0);
 				PlayerPrefs.SetInt ("Car0", 3);
-				PlayerPrefs.SetInt ("Tcoins", 200);
+				PlayerPrefs.SetInt ("Tcoins", StartingScore);
 
 			PlayerPrefs.SetFloat ("GMusic", 0.5f);
 			PlayerPrefs.SetFloat ("VSound", 0.5f);
